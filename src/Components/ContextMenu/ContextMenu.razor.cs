@@ -253,18 +253,17 @@ public class ContextMenu : AContextMenu
     }
 
     /// <summary>
-    /// VOffset shifts horizontally and HOffset vertically despite their names. West anchors the
-    /// right edge: right = 100vw - x, so the menu ends at x. The ":." format rounds to a whole
-    /// number of pixels.
+    /// West anchors the right edge: right = 100vw - x, so the menu ends at x. The "0" format rounds
+    /// to a whole number of pixels.
     /// </summary>
     private string GetCssHorizontalOrientation(Pos menu)
     {
         var res = HorizontalOrientation switch
         {
-            HOrientation.West => $"right: calc(100vw - {menu.X:.}px + {VOffset});",
-            HOrientation.East => $"left: calc({menu.X:.}px + {VOffset});",
-            HOrientation.Center => $"left: max(0,1fr); right: calc(100vw - {menu.X:.}px + {VOffset});",
-            HOrientation.None => $"left: calc({menu.X:.}px + {VOffset});",
+            HOrientation.West => $"right: calc(100vw - {menu.X:0}px + {HOffset});",
+            HOrientation.East => $"left: calc({menu.X:0}px + {HOffset});",
+            HOrientation.Center => $"left: max(0,1fr); right: calc(100vw - {menu.X:0}px + {HOffset});",
+            HOrientation.None => $"left: calc({menu.X:0}px + {HOffset});",
             _ => throw new ArgumentOutOfRangeException()
         };
         return res;
@@ -274,9 +273,9 @@ public class ContextMenu : AContextMenu
     {
         var res = VertialOrientation switch
         {
-            VOrientation.North => $" bottom: calc(100vh - {menu.Y:.}px + {HOffset});",
-            VOrientation.South => $"top: calc({menu.Y:.}px + {HOffset}); ",
-            VOrientation.Center => $" bottom: calc(100vh - {menu.Y:.}px + {HOffset});",
+            VOrientation.North => $" bottom: calc(100vh - {menu.Y:0}px + {VOffset});",
+            VOrientation.South => $"top: calc({menu.Y:0}px + {VOffset}); ",
+            VOrientation.Center => $" bottom: calc(100vh - {menu.Y:0}px + {VOffset});",
             VOrientation.None => "",
             _ => throw new ArgumentOutOfRangeException()
         };
