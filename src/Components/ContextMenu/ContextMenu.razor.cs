@@ -126,7 +126,7 @@ public class ContextMenu : AContextMenu
         // built yet.
         Pos first = new Pos(_dimensions.X, _dimensions.Y);
         Pos second = new Pos(_dimensions.X + _dimensions.Width, _dimensions.Y + _dimensions.Height);
-        Pos third = new Pos(args.PageX, args.PageY);
+        Pos third = new Pos(args.ClientX, args.ClientY);
 
         if (third.AboveOrEqual(first) && third.UnderOrEqual(second))
         {
@@ -205,7 +205,7 @@ public class ContextMenu : AContextMenu
     private async Task UpdateMenuStyle(MouseEventArgs args)
     {
         Pos posContext = new Pos(_dimensions.X, _dimensions.Y);
-        Pos posMouse = new Pos(args.PageX, args.PageY);
+        Pos posMouse = new Pos(args.ClientX, args.ClientY);
         Pos posMenu = await GetMenuPos(posMouse, posContext);
         var vert = GetCssVertialOrientation(posMenu);
         var hor = GetCssHorizontalOrientation(posMenu);
@@ -228,7 +228,7 @@ public class ContextMenu : AContextMenu
     }
 
     /// <summary>
-    /// Anchor point in the same coordinates as _dimensions, or the cursor page position for Cursor
+    /// Anchor point in the same viewport coordinates as _dimensions, the cursor included for Cursor
     /// referentials.
     /// </summary>
     private async Task<Pos> GetMenuPos(Pos cursor, Pos context)
