@@ -124,11 +124,11 @@ public class ContextMenu : AContextMenu
         }
         // Rectangle comes from the last BuildStyle, so it can be stale or all zero if no style was
         // built yet.
-        Pos first = new Pos(_dimensions.X, _dimensions.Y);
-        Pos second = new Pos(_dimensions.X + _dimensions.Width, _dimensions.Y + _dimensions.Height);
-        Pos third = new Pos(args.ClientX, args.ClientY);
+        Pos topLeft = new Pos(_dimensions.X, _dimensions.Y);
+        Pos bottomRight = new Pos(_dimensions.X + _dimensions.Width, _dimensions.Y + _dimensions.Height);
+        Pos pointer = new Pos(args.ClientX, args.ClientY);
 
-        if (third.AboveOrEqual(first) && third.UnderOrEqual(second))
+        if (pointer.AboveOrEqual(topLeft) && pointer.UnderOrEqual(bottomRight))
         {
             return;
         }
