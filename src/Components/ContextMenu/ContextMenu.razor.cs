@@ -258,7 +258,7 @@ public class ContextMenu : AContextMenu
     /// </summary>
     private string GetCssHorizontalOrientation(Pos menu)
     {
-        var res = HorizontalOrientation switch
+        return HorizontalOrientation switch
         {
             HOrientation.West => $"right: calc(100vw - {menu.X:0}px + {HOffset});",
             HOrientation.East => $"left: calc({menu.X:0}px + {HOffset});",
@@ -266,12 +266,11 @@ public class ContextMenu : AContextMenu
             HOrientation.None => $"left: calc({menu.X:0}px + {HOffset});",
             _ => throw new ArgumentOutOfRangeException()
         };
-        return res;
     }
 
     private string GetCssVertialOrientation(Pos menu)
     {
-        var res = VertialOrientation switch
+        return VertialOrientation switch
         {
             VOrientation.North => $" bottom: calc(100vh - {menu.Y:0}px + {VOffset});",
             VOrientation.South => $"top: calc({menu.Y:0}px + {VOffset}); ",
@@ -279,7 +278,6 @@ public class ContextMenu : AContextMenu
             VOrientation.None => "",
             _ => throw new ArgumentOutOfRangeException()
         };
-        return res;
     }
 
     /// <summary>
