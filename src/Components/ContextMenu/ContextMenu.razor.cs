@@ -211,18 +211,17 @@ public class ContextMenu : AContextMenu
         var hor = GetCssHorizontalOrientation(posMenu);
         var center = ";";
 
-        // Non-short-circuit & is fine here; both sides are plain comparisons.
-        if (VertialOrientation == VOrientation.Center & HorizontalOrientation == HOrientation.Center)
+        if (VertialOrientation == VOrientation.Center && HorizontalOrientation == HOrientation.Center)
         {
-            center = $"transform: translate(50%, 50%);";
+            center = "transform: translate(50%, 50%);";
         }
         else if (VertialOrientation == VOrientation.Center)
         {
-            center = $"transform: translateY(50%);";
+            center = "transform: translateY(50%);";
         }
         else if (HorizontalOrientation == HOrientation.Center)
         {
-            center = $"transform: translateX(50%);";
+            center = "transform: translateX(50%);";
         }
         MenuStyle = string.Join("; ", [vert, hor, center]);
     }
