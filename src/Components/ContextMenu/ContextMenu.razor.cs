@@ -299,7 +299,7 @@ public class ContextMenu : AContextMenu
         builder.AddEventPreventDefaultAttribute(5, "oncontextmenu", Trigger == ETrigger.RightClick);
         builder.AddAttribute(6, "onmouseenter", EventCallback.Factory.Create<MouseEventArgs>(this, HandlerIf(Trigger == ETrigger.Over, OnTrigger)));
         builder.AddAttribute(7, "onmouseleave", EventCallback.Factory.Create<MouseEventArgs>(this, HandlerIf(CloseTrigger.Contains(ECloseTrigger.ContextMouseOut), OnContextMouseOut)));
-        builder.AddAttribute(8, "onwheel", EventCallback.Factory.Create<WheelEventArgs>(this, new Func<WheelEventArgs, Task>(OnWheel)));
+        builder.AddAttribute(8, "onwheel", EventCallback.Factory.Create<WheelEventArgs>(this, OnWheel));
         builder.AddAttribute(9, "class", Class);
         // Fit-content keeps the div's rectangle tight around Context, which the mouse-out test and
         // referentials rely on.
