@@ -159,10 +159,10 @@ public class ContextMenu : AContextMenu
             BrowserDimension size = await ContextMenuService.GetDimensions();
             double width = size.Width;
             double height = size.Height;
-            var tmpH = HorizontalReferentiel;
-            var tmpV = VerticalReferentiel;
-            var tmpOH = HorizontalOrientation;
-            var tmpOV = VertialOrientation;
+            var savedHorizontalReferentiel = HorizontalReferentiel;
+            var savedVerticalReferentiel = VerticalReferentiel;
+            var savedHorizontalOrientation = HorizontalOrientation;
+            var savedVerticalOrientation = VertialOrientation;
 
             if (_dimensions.X <= width / 2)
             {
@@ -187,10 +187,10 @@ public class ContextMenu : AContextMenu
             await UpdateMenuStyle(args);
             // Parameters are restored so the automatic choice never overwrites what the caller
             // set.
-            HorizontalReferentiel = tmpH;
-            VerticalReferentiel = tmpV;
-            HorizontalOrientation = tmpOH;
-            VertialOrientation = tmpOV;
+            HorizontalReferentiel = savedHorizontalReferentiel;
+            VerticalReferentiel = savedVerticalReferentiel;
+            HorizontalOrientation = savedHorizontalOrientation;
+            VertialOrientation = savedVerticalOrientation;
         }
         else
         {
